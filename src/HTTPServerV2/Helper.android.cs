@@ -1,0 +1,24 @@
+namespace GalneVel.HTTPServerV2;
+
+using NetCoreServer;
+using System;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+internal static class Helper
+{
+    public static void SendJson(dynamic json, HttpSession session)
+    {
+        session.Response.Clear();
+        session.Response.SetBegin(200, "HTTP/1.1");
+        session.Response.SetHeader("Content-Type", "application/json");
+        session.Response.SetHeader("Access-Control-Allow-Origin", "*");
+        session.Response.SetHeader("Access-Control-Allow-Headers", "*");
+        session.Response.SetBody(JsonSerializer.Serialize(json, new JsonSerializerOptions()
+        {
+            WriteIndented = true,
+            DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull,
+        }));
+        session.SendResponseAsync(session.Response);
+    }
+}
