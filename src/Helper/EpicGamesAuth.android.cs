@@ -1,6 +1,5 @@
 namespace GalneVel.Helper;
 
-using Android.Graphics;
 using NetCoreServer;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,38 @@
+namespace GalneVel.Tests;
+
+using Android.Runtime;
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+
+/// <summary>
+/// Starts the app once, as the example does, on a fresh stand-in device, and calls its API.
+/// </summary>
+public sealed class LauncherApp
+{
+    public static readonly string Device = Directory.CreateTempSubdirectory("android-device").FullName;
+
+    public MainActivity Activity { get; } = new();
+
+    public LauncherApp()
+    {
+        Environment.SetEnvironmentVariable("ANDROID_DEVICE_DIR", Device);
+        new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
+        Activity.OnCreate();
+    }
+
+    public static async Task<JsonNode> Call(HttpMethod method, string path, object body = null)
+    {
+        using var client = new HttpClient();
+        var request = new HttpRequestMessage(method, "http://127.0.0.1:60101" + path)
+        {
+            Content = body == null ? null : JsonContent.Create(body),
+        };
+        var response = await client.SendAsync(request);
+        return JsonNode.Parse(await response.Content.ReadAsStringAsync());
+    }
+}
+
+[CollectionDefinition("app")]
+public class AppCollection : ICollectionFixture<LauncherApp>
+{
+}
