@@ -37,7 +37,6 @@ class BRISANIXFortnite
 			{
 				FortnitePath = fnPath;
 			}
-        FortnitePath = "com.epicgames.fortnite";
         
 	}
 
