@@ -18,6 +18,8 @@ public static class MauiProgram
 				fonts.AddFont("OpenSans-Regular.ttf", "OpenSansRegular");
 			});
 
+        Settings.LoadFortniteVersions();
+
         // Start the server
         HTTPServerV2.HTTPServerV2.Start();
         

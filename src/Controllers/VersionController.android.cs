@@ -35,7 +35,8 @@ internal static class VersionControllerV2
 
     public static void TryToAddNewVersion(HttpSession session, HttpRequest request)
     {
-        LaunchRequest req = JsonSerializer.Deserialize<LaunchRequest>(request.Body);
+        AddVersionRequest req = JsonSerializer.Deserialize<AddVersionRequest>(request.Body);
+        Settings.WINDOWS_AddFortniteVersion(req.Path, VersionHelper.GetBuildVersion(req.Path));
 
         session.Response.Clear();
         session.Response.SetBegin(200, "HTTP/1.1");

@@ -30,6 +30,10 @@ class HttpCacheSession : HttpSession
         {
             VersionControllerV2.GetVersions(this);
         }
+        else if (request.Url.Contains("/ezfnlauncher/version") && request.Method == "POST")
+        {
+            VersionControllerV2.TryToAddNewVersion(this, Request);
+        }
         else if (request.Url.Contains("/ezfnlauncher/install-apk") && request.Method == "POST")
         {
             InstallSeasonControllerV2.InstallNewSeason(this, Request);

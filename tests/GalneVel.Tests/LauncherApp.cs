@@ -11,11 +11,15 @@ public sealed class LauncherApp
 {
     public static readonly string Device = Directory.CreateTempSubdirectory("android-device").FullName;
 
+    // A version kept before the start, in the file that DirectoryHelper names: the files dir and "\\Versions.json".
+    public const string KeptVersions = """[{"path":"/games/27.11","buildVersion":"++Fortnite+Release-27.11-CL-29739262"}]""";
+
     public MainActivity Activity { get; } = new();
 
     public LauncherApp()
     {
         Environment.SetEnvironmentVariable("ANDROID_DEVICE_DIR", Device);
+        File.WriteAllText(Directory.CreateDirectory(Path.Combine(Device, "data")).FullName + "/files\\Versions.json", KeptVersions);
         new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
         Activity.OnCreate();
     }
