@@ -26,6 +26,9 @@ public class ExchangeCode
 
 public static class EpicGamesAuth
 {
+    // The account service's base address: the setting ACCOUNT_SERVICE_URL, else the real service.
+    static readonly string AccountServiceUrl = Environment.GetEnvironmentVariable("ACCOUNT_SERVICE_URL") ?? "https://account-public-service-prod.ol.epicgames.com";
+
     public static async Task<string> GetExchangeCodeFromAuthCode(string authcode)
     {
         var query = HttpUtility.ParseQueryString(string.Empty);
@@ -46,7 +49,7 @@ public static class EpicGamesAuth
 },
         })
         {
-            string url = "https://account-public-service-prod.ol.epicgames.com/account/api/oauth/token";
+            string url = AccountServiceUrl + "/account/api/oauth/token";
             var response = await client.UploadStringTaskAsync(url, "POST", query.ToString())
                 .ConfigureAwait(false);
             var res = JsonSerializer.Deserialize<OAuthSession>(response);
@@ -56,7 +59,7 @@ public static class EpicGamesAuth
                 using (var client2 = new WebClient())
                 {
                     client2.Headers[HttpRequestHeader.Authorization] = $"bearer {access_token}";
-                    url = "https://account-public-service-prod.ol.epicgames.com/account/api/oauth/exchange";
+                    url = AccountServiceUrl + "/account/api/oauth/exchange";
                     response = await client2.DownloadStringTaskAsync(url).ConfigureAwait(false);
                     var res2 = JsonSerializer.Deserialize<ExchangeCode>(response);
                     return res2.Code;

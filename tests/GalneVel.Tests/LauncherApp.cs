@@ -19,6 +19,7 @@ public sealed class LauncherApp
     public LauncherApp()
     {
         Environment.SetEnvironmentVariable("ANDROID_DEVICE_DIR", Device);
+        Environment.SetEnvironmentVariable("ACCOUNT_SERVICE_URL", "http://127.0.0.1:60104");
         File.WriteAllText(Directory.CreateDirectory(Path.Combine(Device, "data")).FullName + "/files\\Versions.json", KeptVersions);
         new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
         Activity.OnCreate();
