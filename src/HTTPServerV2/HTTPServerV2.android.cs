@@ -67,7 +67,7 @@ public static class HTTPServerV2
 {
     public static void Start()
     {
-        var server = new HttpCacheServer(IPAddress.Any, 60101);
+        var server = new HttpCacheServer(IPAddress.Loopback, 60101);
         server.Start();
     }
 }

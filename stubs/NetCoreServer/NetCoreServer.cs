@@ -10,8 +10,13 @@ public abstract class HttpServer
 {
     readonly HttpListener _listener = new();
 
-    protected HttpServer(IPAddress address, int port) =>
+    protected HttpServer(IPAddress address, int port)
+    {
         _listener.Prefixes.Add($"http://{(address.Equals(IPAddress.Any) ? "*" : address)}:{port}/");
+        // HttpListener matches the Host header as well: on the loopback address, a socket server answers "localhost" too.
+        if (address.Equals(IPAddress.Loopback))
+            _listener.Prefixes.Add($"http://localhost:{port}/");
+    }
 
     public bool Start()
     {
