@@ -14,6 +14,19 @@ class HttpCacheSession : HttpSession
     {
         Console.WriteLine(request);
 
+        for (int i = 0; i < request.Headers; i++)
+        {
+            var (name, value) = request.Header(i);
+            // Web pages other than the launcher page that MainPage shows may not call the API.
+            if (name.Equals("Origin", StringComparison.OrdinalIgnoreCase) && value != "https://launcher-site.example")
+            {
+                Response.Clear();
+                Response.SetBegin(403, "HTTP/1.1");
+                SendResponseAsync(Response);
+                return;
+            }
+        }
+
         if (request.Url.Contains("/ezfnlauncher/status"))
         {
             StatusControllerV2.GetLauncherStatus(this);

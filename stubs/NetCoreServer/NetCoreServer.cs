@@ -63,7 +63,8 @@ public class HttpSession : TcpSession
     internal void Receive(HttpListenerContext context)
     {
         _context = context;
-        Request = new HttpRequest(context.Request.HttpMethod, context.Request.RawUrl, new StreamReader(context.Request.InputStream).ReadToEnd());
+        var headers = context.Request.Headers.AllKeys.Select(name => (name, context.Request.Headers[name])).ToList();
+        Request = new HttpRequest(context.Request.HttpMethod, context.Request.RawUrl, headers, new StreamReader(context.Request.InputStream).ReadToEnd());
         try
         {
             OnReceivedRequest(Request);
@@ -96,11 +97,18 @@ public class HttpSession : TcpSession
 
 public class HttpRequest
 {
-    internal HttpRequest(string method, string url, string body) => (Method, Url, Body) = (method, url, body);
+    readonly List<(string, string)> _headers;
+
+    internal HttpRequest(string method, string url, List<(string, string)> headers, string body) =>
+        (Method, Url, _headers, Body) = (method, url, headers, body);
 
     public string Method { get; }
 
     public string Url { get; }
+
+    public long Headers => _headers.Count;
+
+    public (string, string) Header(int i) => _headers[i];
 
     public string Body { get; }
 

@@ -33,4 +33,14 @@ public class InstallApkTests
         string opened = $"android.intent.action.VIEW content://com.companyname.galnevel.provider/{kept} application/vnd.android.package-archive GrantReadUriPermission, ClearTask, NewTask\n";
         Assert.EndsWith(opened + opened, File.ReadAllText(Path.Combine(LauncherApp.Device, "started-activities.log")));
     }
+
+    [Fact]
+    public async Task AnotherWebPageIsRefused()
+    {
+        var request = new { downloadURL = "http://127.0.0.1:60105/seasons/Other.apk" };
+
+        var response = await LauncherApp.Send(HttpMethod.Post, "/ezfnlauncher/install-apk", request, "https://other-page.example");
+
+        Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);
+    }
 }

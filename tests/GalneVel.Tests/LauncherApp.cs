@@ -25,16 +25,20 @@ public sealed class LauncherApp
         Activity.OnCreate();
     }
 
-    public static async Task<JsonNode> Call(HttpMethod method, string path, object body = null)
+    // Calls the API as the launcher page does, or as the page of another origin.
+    public static async Task<HttpResponseMessage> Send(HttpMethod method, string path, object body, string origin = "https://launcher-site.example")
     {
         using var client = new HttpClient();
         var request = new HttpRequestMessage(method, "http://127.0.0.1:60101" + path)
         {
             Content = body == null ? null : JsonContent.Create(body),
+            Headers = { { "Origin", origin } },
         };
-        var response = await client.SendAsync(request);
-        return JsonNode.Parse(await response.Content.ReadAsStringAsync());
+        return await client.SendAsync(request);
     }
+
+    public static async Task<JsonNode> Call(HttpMethod method, string path, object body = null) =>
+        JsonNode.Parse(await (await Send(method, path, body)).Content.ReadAsStringAsync());
 }
 
 [CollectionDefinition("app")]
