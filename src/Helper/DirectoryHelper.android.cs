@@ -17,7 +17,7 @@ public static class DirectoryHelper
         {
             Directory.CreateDirectory(main);
         }
-        string update = main + "\\Update";
+        string update = Path.Combine(main, "Update");
         if (!Directory.Exists(update))
         {
             Directory.CreateDirectory(update);
@@ -32,7 +32,7 @@ public static class DirectoryHelper
         {
             Directory.CreateDirectory(main);
         }
-        string update = main + "\\Settings";
+        string update = Path.Combine(main, "Settings");
         if (!Directory.Exists(update))
         {
             Directory.CreateDirectory(update);
@@ -47,7 +47,7 @@ public static class DirectoryHelper
         {
             Directory.CreateDirectory(main);
         }
-        string dll = main + "\\DLL";
+        string dll = Path.Combine(main, "DLL");
         if (!Directory.Exists(dll))
         {
             Directory.CreateDirectory(dll);
@@ -62,7 +62,7 @@ public static class DirectoryHelper
         {
             Directory.CreateDirectory(main);
         }
-        string cloudstorage = main + "\\Cloudstorage";
+        string cloudstorage = Path.Combine(main, "Cloudstorage");
         if (!Directory.Exists(cloudstorage))
         {
             Directory.CreateDirectory(cloudstorage);
@@ -77,7 +77,7 @@ public static class DirectoryHelper
         {
             Directory.CreateDirectory(main);
         }
-        string file = main + "\\Versions.json";
+        string file = Path.Combine(main, "Versions.json");
         if (!File.Exists(file))
         {
             File.WriteAllText(file, "[]");

@@ -11,7 +11,7 @@ public sealed class LauncherApp
 {
     public static readonly string Device = Directory.CreateTempSubdirectory("android-device").FullName;
 
-    // A version kept before the start, in the file that DirectoryHelper names: the files dir and "\\Versions.json".
+    // A version kept before the start, in the files dir's Versions.json.
     public const string KeptVersions = """[{"path":"/games/27.11","buildVersion":"++Fortnite+Release-27.11-CL-29739262"}]""";
 
     public MainActivity Activity { get; } = new();
@@ -20,7 +20,7 @@ public sealed class LauncherApp
     {
         Environment.SetEnvironmentVariable("ANDROID_DEVICE_DIR", Device);
         Environment.SetEnvironmentVariable("ACCOUNT_SERVICE_URL", "http://127.0.0.1:60104");
-        File.WriteAllText(Directory.CreateDirectory(Path.Combine(Device, "data")).FullName + "/files\\Versions.json", KeptVersions);
+        File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(Device, "data", "files")).FullName, "Versions.json"), KeptVersions);
         new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
         Activity.OnCreate();
     }
