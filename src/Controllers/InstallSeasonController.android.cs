@@ -32,15 +32,15 @@ internal static class InstallSeasonControllerV2
 
         var directory = Path.Combine(downloadsDirectory, fileName);
 
-        if (!File.Exists(directory))
-        {
-            WebClient webClient = new WebClient();
-
-            webClient.DownloadFile(new System.Uri(req.downloadURL), directory);
-        }
-
         try
         {   
+            if (!File.Exists(directory))
+            {
+                using WebClient webClient = new WebClient();
+
+                webClient.DownloadFile(new System.Uri(req.downloadURL), directory);
+            }
+
             Intent intent = new Intent("android.intent.action.VIEW");
 
             Uri apkURI = FileProvider.GetUriForFile(
