@@ -51,6 +51,12 @@ class HttpCacheSession : HttpSession
         {
             InstallSeasonControllerV2.InstallNewSeason(this, Request);
         }
+        else
+        {
+            Response.Clear();
+            Response.SetBegin(404, "HTTP/1.1");
+            SendResponseAsync(Response);
+        }
     }
 
     protected override void OnReceivedRequestError(HttpRequest request, string error)
