@@ -49,16 +49,14 @@ namespace GalneVel.Helper;
                 0x2D, 0x00
             };
 
-            var exeBytes = br.ReadBytes((int)br.BaseStream.Length).ToArray();
+            var exeBytes = br.ReadBytes((int)br.BaseStream.Length);
 
             var offsets = Search(exeBytes, versionFormat);
             if (offsets.Count != 0)
             {
                 foreach (var offset in offsets)
                 {
-                    var pos = offset;
-
-                    br.BaseStream.Position = pos;
+                    br.BaseStream.Position = offset;
                     var tmpstr = Encoding.Unicode.GetString(br.ReadBytes(100));
 
                     Regex matchItem = new Regex(@"\+\+Fortnite\+Release-((\d{1,2})\.(\d{1,2})|Live|Next)[-CL]*(\d*)", RegexOptions.IgnoreCase);
