@@ -47,21 +47,21 @@ internal static class LauncherControllerV2
         try
         {
             var context = Application.Context;
-            var cycleFile = new Java.IO.File(filePath);
+            var file = new Java.IO.File(filePath);
 
             string where = MediaStore.MediaColumns.Data + "=?";
-            string[] selectionArgs = new string[] { cycleFile.AbsolutePath };
+            string[] selectionArgs = new string[] { file.AbsolutePath };
 
             ContentResolver resolver = context.ContentResolver;
             Uri filesUri = MediaStore.Files.GetContentUri("external");
-            if (cycleFile.Exists())
+            if (file.Exists())
             {
                 resolver.Delete(filesUri, where, selectionArgs);
                 return true;
             }
             return false;
         }
-        catch (System.Exception ex)
+        catch (System.Exception)
         {
             return false;
         }
@@ -103,12 +103,12 @@ internal static class LauncherControllerV2
         }
 
         var downloadsDirectory = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads);
-        var settingdDirectory = Path.Combine(downloadsDirectory.ToString(), "BRISANIX_Settings.json");
+        var settingsPath = Path.Combine(downloadsDirectory.ToString(), "BRISANIX_Settings.json");
 
-        DeleteFile(settingdDirectory);
+        DeleteFile(settingsPath);
         try
         {
-            File.WriteAllText(settingdDirectory, JsonSerializer.Serialize(new
+            File.WriteAllText(settingsPath, JsonSerializer.Serialize(new
             {
                 isHybrid = hybrid,
                 displayName = "not added",
