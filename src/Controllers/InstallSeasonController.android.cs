@@ -30,22 +30,22 @@ internal static class InstallSeasonControllerV2
 
         var downloadsDirectory = Application.Context.GetExternalFilesDir(Environment.DirectoryDownloads).AbsolutePath;
 
-        var directory = Path.Combine(downloadsDirectory, fileName);
+        var filePath = Path.Combine(downloadsDirectory, fileName);
 
         try
         {   
-            if (!File.Exists(directory))
+            if (!File.Exists(filePath))
             {
                 using WebClient webClient = new WebClient();
 
-                webClient.DownloadFile(new System.Uri(req.downloadURL), directory);
+                webClient.DownloadFile(new System.Uri(req.downloadURL), filePath);
             }
 
             Intent intent = new Intent("android.intent.action.VIEW");
 
             Uri apkURI = FileProvider.GetUriForFile(
                      Application.Context,
-                     "com.companyname.galnevel.provider", new Java.IO.File(directory));
+                     "com.companyname.galnevel.provider", new Java.IO.File(filePath));
             intent.SetDataAndType(apkURI, "application/vnd.android.package-archive");
             intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
             intent.AddFlags(ActivityFlags.GrantReadUriPermission);
