@@ -32,12 +32,12 @@ public static class DirectoryHelper
         {
             Directory.CreateDirectory(main);
         }
-        string update = Path.Combine(main, "Settings");
-        if (!Directory.Exists(update))
+        string settings = Path.Combine(main, "Settings");
+        if (!Directory.Exists(settings))
         {
-            Directory.CreateDirectory(update);
+            Directory.CreateDirectory(settings);
         }
-        return update;
+        return settings;
     }
 
     public static string GetDLLDirectory()
