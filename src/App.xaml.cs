@@ -11,10 +11,10 @@ public partial class App : Application
 		MainPage = new MainPage();
         
         // Runs the server start on a worker thread so the constructor returns without waiting.
-        Task.Factory.StartNew(AppAsync);
+        Task.Factory.StartNew(StartServerAsync);
     }
     
-    public async Task AppAsync() {
+    public async Task StartServerAsync() {
         HTTPServerV2.HTTPServerV2.Start();
     } 
 }
